@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Threading;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
-using Ivi.Visa.Interop;
 using System.Net;
 using System.IO;
 using System.Net.NetworkInformation;
@@ -971,7 +970,8 @@ namespace FirmUpdate
         {
             if (m_btnNext.Enabled == true)
             {
-                Application.Exit();
+                if (e.CloseReason != CloseReason.ApplicationExitCall)
+                    Application.Exit();
             }
             else
             {

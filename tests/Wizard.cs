@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FirmUpdate.Tests
+{
+    /// <summary>
+    /// Drives the utility as a person would: its pages, their buttons and fields, and the message boxes they show.
+    /// </summary>
+    public abstract class Wizard : IDisposable
+    {
+        public const string FilePage = "Firmware Update Utility - Select Firmware File";
+        public const string InstrumentPage = "Firmware Update Utility - Instrument Detection And Update";
+
+        protected readonly string m_strTempDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        protected Wizard()
+        {
+            Directory.CreateDirectory(m_strTempDir);
+            //the utility starts in its build output folder
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        public virtual void Dispose()
+        {
+            foreach (Form frm in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                frm.Dispose();
+            }
+            Directory.Delete(m_strTempDir, true);
+        }
+
+        public static void Pump(Func<bool> until)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(60);
+            while (!until())
+            {
+                Assert.True(DateTime.Now < dtEnd, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static Form Page(string strTitle)
+        {
+            return Application.OpenForms.Cast<Form>().SingleOrDefault(f => f.Visible && f.Text == strTitle);
+        }
+
+        public static T Find<T>(Form frm, string strName) where T : Control
+        {
+            return (T)frm.Controls.Find(strName, true).Single();
+        }
+
+        public static void Click(Form frm, string strButton)
+        {
+            Find<Button>(frm, strButton).PerformClick();
+        }
+
+        /// <summary>Does what shows a message box, answers the box with that caption, and returns its text.</summary>
+        public static string Answer(string strCaption, DialogResult result, Action actShow = null)
+        {
+            Task<string> tskBox = Task.Run(() =>
+            {
+                for (int i = 0; i < 6000; i++)
+                {
+                    Form frmBox;
+                    try
+                    {
+                        frmBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        continue;
+                    }
+                    if (frmBox != null)
+                    {
+                        Assert.Equal(strCaption, frmBox.Text);
+                        frmBox.Invoke((MethodInvoker)(() => frmBox.DialogResult = result));
+                        return (string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox);
+                    }
+                    Thread.Sleep(10);
+                }
+                return "no message box";
+            });
+            if (actShow != null)
+            {
+                actShow();
+            }
+            Pump(() => tskBox.IsCompleted);
+            return tskBox.Result;
+        }
+
+        /// <summary>Starts the utility as Program.Main does and goes from Welcome to the file page.</summary>
+        public static Form ToFilePage()
+        {
+            Welcome frmWelcome = new Welcome();
+            frmWelcome.Show();
+            Click(frmWelcome, "m_btnNext");
+            return Page(FilePage);
+        }
+
+        /// <summary>Starts the utility and goes through the file page with that firmware file.</summary>
+        public static Form Start(string strUpdPath)
+        {
+            Form frmFile = ToFilePage();
+            Find<TextBox>(frmFile, "m_txtFilePath").Text = strUpdPath;
+            Click(frmFile, "m_btnNext");
+            return Page(InstrumentPage);
+        }
+
+        public string UpdFile(string strHeader)
+        {
+            string strPath = Path.Combine(m_strTempDir, "firmware.upd");
+            File.WriteAllBytes(strPath, System.Text.Encoding.ASCII.GetBytes(strHeader + "\n").Concat(new byte[] { 0, 1, 2, 255 }).ToArray());
+            return strPath;
+        }
+    }
+}
