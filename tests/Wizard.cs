@@ -66,7 +66,7 @@ namespace FirmUpdate.Tests
         /// <summary>Does what shows a message box, answers the box with that caption, and returns its text.</summary>
         public static string Answer(string strCaption, DialogResult result, Action actShow = null)
         {
-            Task<string> tskBox = Task.Run(() =>
+            Task<string[]> tskBox = Task.Run(() =>
             {
                 for (int i = 0; i < 6000; i++)
                 {
@@ -81,20 +81,20 @@ namespace FirmUpdate.Tests
                     }
                     if (frmBox != null)
                     {
-                        Assert.Equal(strCaption, frmBox.Text);
                         frmBox.Invoke((MethodInvoker)(() => frmBox.DialogResult = result));
-                        return (string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox);
+                        return new[] { frmBox.Text, (string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox) };
                     }
                     Thread.Sleep(10);
                 }
-                return "no message box";
+                return new[] { "no message box", "" };
             });
             if (actShow != null)
             {
                 actShow();
             }
             Pump(() => tskBox.IsCompleted);
-            return tskBox.Result;
+            Assert.True(tskBox.Result[0] == strCaption, "Expected " + strCaption + ", shown " + string.Join(": ", tskBox.Result));
+            return tskBox.Result[1];
         }
 
         /// <summary>Starts the utility as Program.Main does and goes from Welcome to the file page.</summary>
@@ -118,7 +118,7 @@ namespace FirmUpdate.Tests
         public string UpdFile(string strHeader)
         {
             string strPath = Path.Combine(m_strTempDir, "firmware.upd");
-            File.WriteAllBytes(strPath, System.Text.Encoding.ASCII.GetBytes(strHeader + "\n").Concat(new byte[] { 0, 1, 2, 255 }).ToArray());
+            File.WriteAllBytes(strPath, System.Text.Encoding.ASCII.GetBytes(strHeader + "\n").Concat(new byte[30000]).ToArray());
             return strPath;
         }
     }
