@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -50,6 +52,17 @@ namespace FirmUpdate.Tests
             Form frmComm = Start(UpdFile("ABC100A ABC200A,2.05"));
             frmComm.Close();
             Assert.Empty(Application.OpenForms);
+        }
+
+        [Fact]
+        public void HelpFileIsWhereTheHelpButtonLooks()
+        {
+            Form frmComm = Start(UpdFile("ABC100A,2.05"));
+            Click(frmComm, "m_btnHelp");
+
+            string strDir = (string)typeof(CommunicationForm).GetField("m_strCurrentDir", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmComm);
+            string strChm = File.ReadAllText(Path.Combine(strDir, "Firmware Update Utility Help.chm"), Encoding.GetEncoding("iso-8859-1"));
+            Assert.Contains("/Using/UpdateUtilityHtml2.htm", strChm);
         }
     }
 }
