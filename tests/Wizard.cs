@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -66,35 +65,38 @@ namespace FirmUpdate.Tests
         /// <summary>Does what shows a message box, answers the box with that caption, and returns its text.</summary>
         public static string Answer(string strCaption, DialogResult result, Action actShow = null)
         {
-            Task<string[]> tskBox = Task.Run(() =>
+            Form frmBox = null;
+            string strText = null;
+            using (System.Windows.Forms.Timer tmrAnswer = new System.Windows.Forms.Timer())
             {
-                for (int i = 0; i < 6000; i++)
+                //ticks on this thread, also while a box that this thread shows waits for its answer
+                tmrAnswer.Interval = 20;
+                tmrAnswer.Tick += delegate
                 {
-                    Form frmBox;
                     try
                     {
                         frmBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
                     }
                     catch (InvalidOperationException)
                     {
-                        continue;
+                        return;
                     }
                     if (frmBox != null)
                     {
-                        frmBox.Invoke((MethodInvoker)(() => frmBox.DialogResult = result));
-                        return new[] { frmBox.Text, (string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox) };
+                        tmrAnswer.Stop();
+                        strText = (string)frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmBox);
+                        frmBox.BeginInvoke((MethodInvoker)(() => frmBox.DialogResult = result));
                     }
-                    Thread.Sleep(10);
+                };
+                tmrAnswer.Start();
+                if (actShow != null)
+                {
+                    actShow();
                 }
-                return new[] { "no message box", "" };
-            });
-            if (actShow != null)
-            {
-                actShow();
+                Pump(() => strText != null && !frmBox.Visible);
             }
-            Pump(() => tskBox.IsCompleted);
-            Assert.True(tskBox.Result[0] == strCaption, "Expected " + strCaption + ", shown " + string.Join(": ", tskBox.Result));
-            return tskBox.Result[1];
+            Assert.True(frmBox.Text == strCaption, "Expected " + strCaption + ", shown " + frmBox.Text + ": " + strText);
+            return strText;
         }
 
         /// <summary>Starts the utility as Program.Main does and goes from Welcome to the file page.</summary>
