@@ -84,7 +84,7 @@ def next_progress():
     phase, percent = state['progress']
     if phase == len(PHASES):
         return 'DONE,100'
-    state['progress'] = (phase, percent + args.step) if percent < 100 else (phase + 1, 0)
+    state['progress'] = (phase, min(percent + args.step, 100)) if percent < 100 else (phase + 1, 0)
     return '%s,%d' % (PHASES[phase], percent)
 
 
@@ -131,7 +131,7 @@ def answer(line):
             or matches('DIAGnostic:UPDate:STOP', header):
         end_update()
         return None
-    return None if not header.endswith('?') else '0'
+    return None
 
 
 class ScpiHandler(socketserver.StreamRequestHandler):
