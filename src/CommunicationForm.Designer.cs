@@ -250,7 +250,7 @@ namespace FirmUpdate
                     socket.SendSCPI("*IDN?");
                     string strIdentity = socket.ReadResponse();
                     string[] strIDArray = Regex.Split(strIdentity, ",");
-                    dInstrFWVersion = double.Parse(strIDArray[3].Split(new char[] { '-' })[0]);
+                    dInstrFWVersion = double.Parse(strIDArray[3].Split(new char[] { '-' })[0], CultureInfo.InvariantCulture);
 
                     delUpdateCommForm del1=_odelUpdate;
                     this.Invoke(del1, new object[] { m_txtMessage, strIdentity.Substring(0,strIdentity.Length-2)+"\r\n", null });
@@ -272,7 +272,7 @@ namespace FirmUpdate
                             strIdentity = socket.ReadResponse();
 
                             //Check if Instrument SW Build is Beyond 1.0 (in which IO Security sdisabled is required)
-                            if (double.Parse(strIdentity.Trim()) > 1)
+                            if (double.Parse(strIdentity.Trim(), CultureInfo.InvariantCulture) > 1)
                             {
                                 //exit on error
                                 socket.SendSCPI("CAL:SEC:STATE?");
@@ -294,7 +294,7 @@ namespace FirmUpdate
                         }
 
                         //show a warning if the firmware file is older than the version installed on the instrument
-                        if (double.Parse(m_hdrFile.StrFwversion) < dInstrFWVersion)
+                        if (double.Parse(m_hdrFile.StrFwversion, CultureInfo.InvariantCulture) < dInstrFWVersion)
                         {
                             if (MessageBox.Show("Firmware version is older than current installed version. Do you want to install older version?", "Confirm installing older version ", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             {
@@ -303,7 +303,7 @@ namespace FirmUpdate
 
                         }
 
-                        if (double.Parse(m_hdrFile.StrFwversion) == dInstrFWVersion)
+                        if (double.Parse(m_hdrFile.StrFwversion, CultureInfo.InvariantCulture) == dInstrFWVersion)
                         {
                             if (MessageBox.Show("Firmware version is same as current installed version. Do you want to install same version?", "Confirm installing older version ", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             {
@@ -337,13 +337,13 @@ namespace FirmUpdate
                                 socket.SendSCPI("DIAG:PEEK? 45,1,5");
                                 strIdentity = socket.ReadResponse();
                                 strIDArray = Regex.Split(strIdentity, ",");
-                            }
-                            // Update is Started, Check if the update has already been started in another session
-                            if (int.Parse(strIDArray[0]) == 0)
-                            {
-                                //update already in progress
-                                MessageBox.Show("Selected instrument is already being updated", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                                return;
+                                // Update is Started, Check if the update has already been started in another session
+                                if (int.Parse(strIDArray[0]) == 0)
+                                {
+                                    //update already in progress
+                                    MessageBox.Show("Selected instrument is already being updated", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    return;
+                                }
                             }
 
 
@@ -365,6 +365,7 @@ namespace FirmUpdate
 
                             StreamReader reader = new StreamReader(resp.GetResponseStream());
                             string stringLines = reader.ReadToEnd();
+                            resp.Close();
 
                             string[] stringArray = stringLines.Split(new char[] { '\n' });
 
@@ -515,6 +516,7 @@ namespace FirmUpdate
                                         {
                                             this.Invoke(delUpdate, new object[] { m_txtMessage, "Error occured while updating\r\n", null });
                                             m_bErrorOccured = true;
+                                            bUpdComplete = true;
 
                                         }
                                         else if (strIDArray.Length > 1)
@@ -819,6 +821,7 @@ namespace FirmUpdate
                                         {
                                             this.Invoke(delUpdate, new object[] { m_txtMessage, "Error occured while updating\r\n", null });
                                             m_bErrorOccured = true;
+                                            bUpdComplete = true;
 
                                         }
                                         else if (strIDArray.Length > 1)
@@ -851,7 +854,7 @@ namespace FirmUpdate
                                             double numberedVal = 0;
                                             try
                                             {
-                                                 numberedVal = Convert.ToDouble(strVal);
+                                                 numberedVal = Convert.ToDouble(strVal, CultureInfo.InvariantCulture);
 
                                                 int i = Convert.ToInt32(numberedVal);
                                                 this.Invoke(delUpdate, new object[] { m_prgBarStatus, i, "VALUE" });
@@ -926,6 +929,10 @@ namespace FirmUpdate
                     if (srcFile != null)
                     {
                         srcFile.Close();
+                    }
+                    if (socket != null)
+                    {
+                        socket.CloseSocket();
                     }
 
 

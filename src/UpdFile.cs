@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 
 namespace FirmUpdate
@@ -22,7 +23,7 @@ namespace FirmUpdate
 
             string[] strParts = strHeader.Split(',');
             double dVersion;
-            if (strParts.Length != 2 || strParts[0].Trim() == string.Empty || !double.TryParse(strParts[1], out dVersion))
+            if (strParts.Length != 2 || strParts[0].Trim() == string.Empty || !double.TryParse(strParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dVersion))
             {
                 throw new InvalidDataException("The file has no firmware header.");
             }

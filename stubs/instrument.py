@@ -31,6 +31,7 @@ parser.add_argument('--usb-free', type=int, default=100000000, help='free bytes 
 parser.add_argument('--build-date', default='Jun 15 2009', help='build date that DIAG:PEEK? 12,0 reports')
 parser.add_argument('--updating', action='store_true', help='an update already runs')
 parser.add_argument('--step', type=int, default=50, help='percent that the progress moves on at each poll')
+parser.add_argument('--fail-update', action='store_true', help='the update fails: progress answers ERROR')
 args = parser.parse_args()
 
 state = {'running': args.updating, 'progress': None}
@@ -69,7 +70,7 @@ def fitting_upd():
 
 
 def start_update():
-    state['progress'] = (0, 0)
+    state['progress'] = None if args.fail_update else (0, 0)
 
 
 def end_update():

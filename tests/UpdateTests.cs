@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -22,6 +23,7 @@ namespace FirmUpdate.Tests
 
         public override void Dispose()
         {
+            CultureInfo.DefaultThreadCurrentCulture = null;
             if (m_instrument != null)
             {
                 m_instrument.Dispose();
@@ -99,10 +101,14 @@ namespace FirmUpdate.Tests
             Assert.False(File.Exists(Path.Combine(m_strDrive, "NK.bin")));
         }
 
-        [Fact]
-        public void ReplacesTheUpdFilesOfAnOldFirmwareInstrument()
+        [Theory]
+        [InlineData("", "")]
+        [InlineData("de-DE", "")]
+        [InlineData("", "--build-date \"Jan 10 2009\"")]
+        public void ReplacesTheUpdFilesOfAnOldFirmwareInstrument(string strCulture, string strOptions)
         {
-            StartInstrument("--model L4532A --version 1.02");
+            CultureInfo.DefaultThreadCurrentCulture = strCulture == "" ? null : new CultureInfo(strCulture);
+            StartInstrument("--model L4532A --version 1.02 " + strOptions);
             Directory.CreateDirectory(m_strDrive);
             File.WriteAllText(Path.Combine(m_strDrive, "old.upd"), "L4532A,1.02\n");
             string strUpdPath = UpdFile("L4532A L4534A,1.05");
@@ -113,6 +119,20 @@ namespace FirmUpdate.Tests
             Assert.Equal("Firmware Update was successful. Instrument will reboot...", strText);
             Assert.False(File.Exists(Path.Combine(m_strDrive, "old.upd")));
             AssertSent(strUpdPath, m_strDrive);
+        }
+
+        [Theory]
+        [InlineData(Header, "")]
+        [InlineData("L4532A L4534A,1.05", "--model L4532A --version 1.02")]
+        public void StopsWhenTheInstrumentReportsAnUpdateError(string strHeader, string strOptions)
+        {
+            StartInstrument("--fail-update " + strOptions);
+            Form frmComm = Start(UpdFile(strHeader));
+
+            Update(frmComm, "127.0.0.1", ("Confirm Firmware Update", DialogResult.Yes), ("Information", DialogResult.OK));
+
+            Assert.EndsWith("Error occured while updating\r\n", Find<TextBox>(frmComm, "m_txtMessage").Text);
+            Assert.Same(frmComm, Page(InstrumentPage));
         }
 
         [Theory]
