@@ -45,11 +45,16 @@ namespace FirmUpdate.Tests
                 Find<TextBox>(frmComm, "m_txtIPAdd" + (i + 1)).Text = strFields[i];
             }
             Click(frmComm, "m_btnNext");
+            //under Mono, a message box that the update thread shows disables, from that thread, each open form that is still enabled,
+            //while this thread paints them: disabled here first, they are left alone until the boxes are answered
+            Form[] frmOpen = Application.OpenForms.Cast<Form>().ToArray();
+            Array.ForEach(frmOpen, f => f.Enabled = false);
             string strText = null;
             foreach (var box in boxes)
             {
                 strText = Answer(box.strCaption, box.result);
             }
+            Array.ForEach(frmOpen, f => f.Enabled = true);
             Pump(() => Find<Button>(frmComm, "m_btnNext").Enabled);
             DateTime dtSettled = DateTime.Now.AddMilliseconds(300);
             Pump(() => DateTime.Now > dtSettled);
