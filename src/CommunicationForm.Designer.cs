@@ -486,7 +486,7 @@ namespace FirmUpdate
 
                                 if (strIDArray[0].CompareTo("0") == 0)
                                 {
-                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Verifying " + (100) + "% completed.", null });
+                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Verifying 100% completed.", null });
                                     this.Invoke(delUpdate, new object[] { m_prgBarStatus, 100, "VALUE" });
                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Extracting and Verifying Update files Completed\r\n", null });
 
@@ -791,7 +791,7 @@ namespace FirmUpdate
 
                                 if (strIDArray[0].CompareTo("0") == 0)
                                 {
-                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Verifying " + (100) + "% completed.", null });
+                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Verifying 100% completed.", null });
                                     this.Invoke(delUpdate, new object[] { m_prgBarStatus, 100, "VALUE" });
                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Extracting and Verifying Update files Completed\r\n", null });
 
@@ -1007,7 +1007,7 @@ namespace FirmUpdate
         private void m_txtAddress_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             bool isNumpadKey = (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9);
-            if (e.KeyValue == 190 || e.KeyValue == 110)
+            if (e.KeyCode == Keys.OemPeriod || e.KeyCode == Keys.Decimal)
             {
                 ((TextBox)sender).Text += '\t';
             }
