@@ -172,7 +172,7 @@ namespace FirmUpdate
 
         private void Reset()
         {
-            if ((m_bErrorOccured == false))
+            if (m_bErrorOccured == false)
             {
                 ((Welcome)(this.Owner.Owner)).Reset = true;
                 this.Hide();
@@ -192,11 +192,9 @@ namespace FirmUpdate
 
             object[] objArr = new object[1];
 
-            delDisableControl del = _odelDisable;
-
 
             objArr[0] = true;
-            this.Invoke(del, objArr);
+            this.Invoke(_odelDisable, objArr);
 
             string sAddress="";
 
@@ -207,9 +205,8 @@ namespace FirmUpdate
                 {
                     MessageBox.Show("Please enter the instrument IP address or hostname", "Information Required", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     //enable back all the controls
-                    del = _odelDisable;
                     objArr[0] = false;
-                    this.Invoke(del, objArr);
+                    this.Invoke(_odelDisable, objArr);
                     return;
                 }
                 else
@@ -223,9 +220,8 @@ namespace FirmUpdate
                 {
                     MessageBox.Show("Please enter the instrument IP address or hostname", "Information Required", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     //enable back all the controls
-                    del = _odelDisable;
                     objArr[0] = false;
-                    this.Invoke(del, objArr);
+                    this.Invoke(_odelDisable, objArr);
                     return; 
                 }
                 else
@@ -252,8 +248,7 @@ namespace FirmUpdate
                     string[] strIDArray = Regex.Split(strIdentity, ",");
                     dInstrFWVersion = double.Parse(strIDArray[3].Split(new char[] { '-' })[0], CultureInfo.InvariantCulture);
 
-                    delUpdateCommForm del1=_odelUpdate;
-                    this.Invoke(del1, new object[] { m_txtMessage, strIdentity.Substring(0,strIdentity.Length-2)+"\r\n", null });
+                    this.Invoke(_odelUpdate, new object[] { m_txtMessage, strIdentity.Substring(0,strIdentity.Length-2)+"\r\n", null });
                     if (strIDArray[1].Contains("L4532A") || strIDArray[1].Contains("L4534A"))
                     {
                         if (dInstrFWVersion <= OLDVERSION)
@@ -466,9 +461,7 @@ namespace FirmUpdate
                                 this.Invoke(delUpdate, new object[] { m_prgBarStatus, 10, "VALUE" });
                                 this.Invoke(delUpdate, new object[] { m_prgBarStatus, 100, "MAX" });
 
-                                 strIdentity = "DIAG:UPD:FIRM? \"LAN\"";
-
-                                socket.SendSCPI(strIdentity);
+                                socket.SendSCPI("DIAG:UPD:FIRM? \"LAN\"");
                                 socket.SetTimeout(60000);
                                 strIdentity = socket.ReadResponse();
                                 socket.SetTimeout(10000);
@@ -476,8 +469,7 @@ namespace FirmUpdate
 
                                 if (strIDArray[0].CompareTo("3") == 0)
                                 {
-                                    strIdentity = "DIAG:UPD:FIRM? \"LAN\",1";
-                                    socket.SendSCPI(strIdentity);
+                                    socket.SendSCPI("DIAG:UPD:FIRM? \"LAN\",1");
                                     socket.SetTimeout(60000);
                                     strIdentity = socket.ReadResponse();
                                     socket.SetTimeout(10000);
@@ -499,8 +491,7 @@ namespace FirmUpdate
                                     do
                                     {
                                         System.Threading.Thread.Sleep(200);
-                                        strIdentity = "DIAG:UPD:FIRM:PROG?";
-                                        socket.SendSCPI(strIdentity);
+                                        socket.SendSCPI("DIAG:UPD:FIRM:PROG?");
                                         strIdentity = socket.ReadResponse();
                                         strIDArray = Regex.Split(strIdentity, ",");
                                         if (String.Compare(strIDArray[0], "Done", true) == 0)
@@ -523,8 +514,7 @@ namespace FirmUpdate
                                         {
                                             if (sString.ToLower() != strIDArray[0].ToLower())
                                             {
-                                                CultureInfo ci = Thread.CurrentThread.CurrentCulture;
-                                                TextInfo ti = ci.TextInfo;
+                                                TextInfo ti = Thread.CurrentThread.CurrentCulture.TextInfo;
 
                                                 if (sString != "" && sString != "STARTED")
                                                 {
@@ -613,10 +603,10 @@ namespace FirmUpdate
                             if (srcFileInf1.Length > long.Parse(strIdentity))
                             {
                                 DialogResult dRes = MessageBox.Show("Not Enough Space Available in your instrument. Do you want to use USB drive for update?", "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
-                                if (Convert.ToInt32(dRes) == (int)DialogResult.Yes)
+                                if (dRes == DialogResult.Yes)
                                 {
                                     DialogResult dRes1 = MessageBox.Show("After inserting a USB drive with at least 100 MB free space, Press OK. Press cancel if you want to update later", "Insert USB", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
-                                    if (Convert.ToInt32(dRes1) == (int)DialogResult.OK)
+                                    if (dRes1 == DialogResult.OK)
                                     {
                                         drive = "hard disk";
                                         socket.SendSCPI("DIAG:UPDate:FSPace? \"" + drive + "\"");
@@ -806,8 +796,7 @@ namespace FirmUpdate
                                     do
                                     {
                                         System.Threading.Thread.Sleep(200);
-                                        strIdentity = "DIAG:UPD:FIRM:PROG?";
-                                        socket.SendSCPI(strIdentity);
+                                        socket.SendSCPI("DIAG:UPD:FIRM:PROG?");
                                         strIdentity = socket.ReadResponse();
                                         strIDArray = Regex.Split(strIdentity, ",");
                                         if (String.Compare(strIDArray[0], "DONE", true) == 0)
@@ -828,8 +817,7 @@ namespace FirmUpdate
                                         {
                                             if (sString.ToLower() != strIDArray[0].ToLower())
                                             {
-                                                CultureInfo ci = Thread.CurrentThread.CurrentCulture;
-                                                TextInfo ti = ci.TextInfo;
+                                                TextInfo ti = Thread.CurrentThread.CurrentCulture.TextInfo;
 
                                                 if (sString != "" && sString != "STARTED")
                                                 {
@@ -939,10 +927,9 @@ namespace FirmUpdate
                     
 
                     //eanble the form controls
-                    del = _odelDisable;
 
                     objArr[0] = false;
-                    this.Invoke(del, objArr);
+                    this.Invoke(_odelDisable, objArr);
                     this.Invoke(_odelReset);
 
                 }
