@@ -439,8 +439,8 @@ namespace FirmUpdate
                                 //Update the status message after finishing each 1%
                                 if (num_per_copied % num_per_1 == 0)
                                 {
-                                    int imLength = (num_per_copied / num_per_1);
-                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Copying " + imLength + "% completed.", null });
+                                    int iPercent = (num_per_copied / num_per_1);
+                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Copying " + iPercent + "% completed.", null });
                                 }
 
                                 //increment the count
@@ -486,7 +486,7 @@ namespace FirmUpdate
 
                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Firmware Image Update Started...\r\n", null });
                                     this.Invoke(delUpdate, new object[] { m_prgBarStatus, 100, "MAX" });
-                                    string sString = "";
+                                    string sStage = "";
 
                                     do
                                     {
@@ -512,15 +512,15 @@ namespace FirmUpdate
                                         }
                                         else if (strIDArray.Length > 1)
                                         {
-                                            if (sString.ToLower() != strIDArray[0].ToLower())
+                                            if (sStage.ToLower() != strIDArray[0].ToLower())
                                             {
                                                 TextInfo ti = Thread.CurrentThread.CurrentCulture.TextInfo;
 
-                                                if (sString != "" && sString != "STARTED")
+                                                if (sStage != "" && sStage != "STARTED")
                                                 {
-                                                    this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(sString) + " Completed.\r\n", null });
+                                                    this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(sStage) + " Completed.\r\n", null });
                                                 }
-                                                if (sString == "Verifying" && strIDArray[0].ToLower() == "erasing")
+                                                if (sStage == "Verifying" && strIDArray[0].ToLower() == "erasing")
                                                 {
 
                                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Updating Second Image...\r\n", null });
@@ -528,16 +528,16 @@ namespace FirmUpdate
                                                 this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(strIDArray[0].ToLower()) + " Started...\r\n", null });
                                             }
                                             if (String.Compare(strIDArray[0], "VERIFYING", true) == 0)
-                                                sString = "Verifying";
+                                                sStage = "Verifying";
                                             else if (String.Compare(strIDArray[0], "WRITING", true) == 0)
-                                                sString = "Writing";
+                                                sStage = "Writing";
                                             else if (String.Compare(strIDArray[0], "ERASING", true) == 0)
-                                                sString = "Erasing";
+                                                sStage = "Erasing";
 
 
                                             string strVal = strIDArray[1].Remove(strIDArray[1].IndexOf("\n"), 2);
                                             this.Invoke(delUpdate, new object[] { m_prgBarStatus, Convert.ToInt32(strVal), "VALUE" });
-                                            this.Invoke(delUpdate, new object[] { m_lblStatus, sString + " " + strVal + "% Completed", null });
+                                            this.Invoke(delUpdate, new object[] { m_lblStatus, sStage + " " + strVal + "% Completed", null });
                                         }
 
                                     } while (bUpdComplete == false);
@@ -745,8 +745,8 @@ namespace FirmUpdate
                                 //Update the status message after finishing each 1%
                                 if (num_per_copied % num_per_1 == 0)
                                 {
-                                    int imLength = (num_per_copied / num_per_1);
-                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Copying " + imLength + "% completed.", null });
+                                    int iPercent = (num_per_copied / num_per_1);
+                                    this.Invoke(delUpdate, new object[] { m_lblStatus, "Copying " + iPercent + "% completed.", null });
                                 }
 
                                 //increment the count
@@ -789,7 +789,7 @@ namespace FirmUpdate
 
                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Firmware Image Update Started...\r\n", null });
                                     this.Invoke(delUpdate, new object[] { m_prgBarStatus, 100, "MAX" });
-                                    string sString = "";
+                                    string sStage = "";
 
                                     
 
@@ -815,15 +815,15 @@ namespace FirmUpdate
                                         }
                                         else if (strIDArray.Length > 1)
                                         {
-                                            if (sString.ToLower() != strIDArray[0].ToLower())
+                                            if (sStage.ToLower() != strIDArray[0].ToLower())
                                             {
                                                 TextInfo ti = Thread.CurrentThread.CurrentCulture.TextInfo;
 
-                                                if (sString != "" && sString != "STARTED")
+                                                if (sStage != "" && sStage != "STARTED")
                                                 {
-                                                    this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(sString) + " Completed.\r\n", null });
+                                                    this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(sStage) + " Completed.\r\n", null });
                                                 }
-                                                if (sString == "Verifying" && strIDArray[0].ToLower() == "erasing")
+                                                if (sStage == "Verifying" && strIDArray[0].ToLower() == "erasing")
                                                 {
 
                                                     this.Invoke(delUpdate, new object[] { m_txtMessage, "Updating Second Image...\r\n", null });
@@ -831,23 +831,23 @@ namespace FirmUpdate
                                                 this.Invoke(delUpdate, new object[] { m_txtMessage, ti.ToTitleCase(strIDArray[0].ToLower()) + " Started...\r\n", null });
                                             }
                                             if (String.Compare(strIDArray[0], "VERIFYING", true) == 0)
-                                                sString = "Verifying";
+                                                sStage = "Verifying";
                                             else if (String.Compare(strIDArray[0], "WRITING", true) == 0)
-                                                sString = "Writing";
+                                                sStage = "Writing";
                                             else if (String.Compare(strIDArray[0], "ERASING", true) == 0)
-                                                sString = "Erasing";
+                                                sStage = "Erasing";
 
 
                                             string strVal = strIDArray[1].Remove(strIDArray[1].IndexOf("\n"), 2);
-                                            double numberedVal = 0;
+                                            double dPercent = 0;
                                             try
                                             {
-                                                 numberedVal = Convert.ToDouble(strVal, CultureInfo.InvariantCulture);
+                                                 dPercent = Convert.ToDouble(strVal, CultureInfo.InvariantCulture);
 
-                                                int i = Convert.ToInt32(numberedVal);
+                                                int i = Convert.ToInt32(dPercent);
                                                 this.Invoke(delUpdate, new object[] { m_prgBarStatus, i, "VALUE" });
 
-                                                this.Invoke(delUpdate, new object[] { m_lblStatus, sString + " " + i + "% Completed", null });
+                                                this.Invoke(delUpdate, new object[] { m_lblStatus, sStage + " " + i + "% Completed", null });
                                             }
                                             catch (Exception)
                                             {
@@ -978,8 +978,8 @@ namespace FirmUpdate
         {
             if (((TextBox)sender).Text != string.Empty)
             {
-                UInt32 m_uInt = Convert.ToUInt32(((TextBox)sender).Text);
-                if (m_uInt > 255u)
+                UInt32 uValue = Convert.ToUInt32(((TextBox)sender).Text);
+                if (uValue > 255u)
                 {
                     errorProvider1.SetError(((TextBox)sender), "IP Address fields must be 1 to 3 digits. The range is 0-255");
                 }
